@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This class has no behaviour of its own.
+/// </summary>
+public class MainMenuController : MonoBehaviour
+{
+}
