@@ -8,10 +8,12 @@ public class LevelTipsEventHandler : MonoBehaviour
 
     private void OnEnable()
     {
+        GameManager.showTip += ShowATip;
     }
 
     private void OnDisable()
     {
+        GameManager.showTip -= ShowATip;
     }
 
     /// <summary>

@@ -302,6 +302,7 @@ public class MainMenuManager : MonoBehaviour
 
     public void LoadGamePlay()
     {
+        PlayerPrefs.SetInt("Level", PlayerPrefs.GetInt("LevelSelected", 1));
         moreGamesOnLoadingPart.SetActive(true);
         loadingScreen.SetActive(true);
 

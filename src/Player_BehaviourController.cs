@@ -42,6 +42,7 @@ public class Player_BehaviourController : MonoBehaviour
     public bool Alert_StealthChk;
     public bool StealthMode_check, Canvas_Btn_chk;
     public bool In_Cover, InCoverTurn_Check;
+    public bool PlayerDead;
 
     public bool WallGrab_Chk, WG_Left, WG_Right;
     public bool L_TurnCheck;
@@ -1230,6 +1231,9 @@ public class Player_BehaviourController : MonoBehaviour
             Play_Sound(PlayerSounds[0]);
 
             Player_Anim.SetTrigger("Death");
+            PlayerDead = true;
+            if (Game_Controller.Instance)
+                Game_Controller.Instance.Level_GameOver("ENEMY");
 
         }else if(HealthValue > 0)
         {
@@ -1332,6 +1336,7 @@ public class Player_BehaviourController : MonoBehaviour
     public void Return_Back_toLife()
     {
         HealthValue = 50;
+        PlayerDead = false;
         gameObject.GetComponent<CapsuleCollider>().enabled = true;
         Player_Anim.SetTrigger("Return");
     }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 public class ScrollItem : MonoBehaviour {
 
     public Text indexText;
-    public DynamicScrollView dynamicScrollView;
+    public DynamicHorizontalSlider dynamicScrollView;
 
     private void OnEnable()
     {

@@ -1,0 +1,8 @@
+/// <summary>
+/// What a props box holds (PropsPickUp.propType): cash or health.
+/// </summary>
+public enum Props
+{
+    cash,
+    health
+}
