@@ -190,6 +190,7 @@ public static class Scenes
         gc.GameUI_Texts = new[] { "EnemiesLeft", "LevelNumber", "Health", "Timer" }.Select(n => Make<Text>(n, canvas)).ToArray();
         gc.GameUI_Texts[3].gameObject.AddComponent<Animator>().enabled = false;
         gc.T_E = Make<Text>("EnemiesTotal", canvas);
+        gc.Lock_Txt = Make<Text>("LockTimer", canvas);
         gc.Gameplay_Panel = Panel("GameplayPanel", canvas, true);
         gc.Lvl_Completed = Panel("LevelCompletePanel", canvas);
         gc.T = Make<Text>("TimeTaken", gc.Lvl_Completed.transform);
