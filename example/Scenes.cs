@@ -136,14 +136,16 @@ public static class Scenes
     /// <summary>The player object named "Player", with its hands, weapons and effects.</summary>
     public static Player_BehaviourController Player(GameObject bullet, Transform camRig)
     {
-        var go = Make("Player", null, typeof(Animator), typeof(NavMeshAgent), typeof(CapsuleCollider), typeof(AudioSource), typeof(Player_BehaviourController), typeof(PlayerController));
+        var go = Make("Player", null, typeof(Animator), typeof(NavMeshAgent), typeof(CapsuleCollider), typeof(AudioSource), typeof(Player_BehaviourController));
         go.tag = "Player";
+        go.GetComponent<NavMeshAgent>().enabled = false;
         var p = go.GetComponent<Player_BehaviourController>();
         var t = go.transform;
         p.PlayerCam = Make("PlayerCam", camRig, typeof(UnityStandardAssets.ImageEffects.ScreenOverlay));
         p.PlayerCam.GetComponent<UnityStandardAssets.ImageEffects.ScreenOverlay>().enabled = false;
         p.Hand1 = Make("Hand1", t, typeof(BoxCollider));
         p.Hand2 = Make("Hand2", t, typeof(BoxCollider));
+        p.Hand1.GetComponent<BoxCollider>().enabled = p.Hand2.GetComponent<BoxCollider>().enabled = false;
         p.Knife = Panel("Knife", t);
         p.Knife.AddComponent<BoxCollider>();
         p.bar = Panel("PlayerBar", t);
@@ -164,7 +166,8 @@ public static class Scenes
         p.HeartBeat = Make("HeartBeat", t, typeof(Image), typeof(Animator)).GetComponent<Image>();
         p.DeadBeat = Make<Image>("DeadBeat", t);
         p.LifeBar = Make<Image>("LifeBar", t);
-        go.GetComponent<PlayerController>().hitEffect = Make<ParticleSystem>("HitEffect", t);
+        var body = Make("Body", t, typeof(CapsuleCollider), typeof(PlayerController));
+        body.GetComponent<PlayerController>().hitEffect = Make<ParticleSystem>("HitEffect", t);
         return p;
     }
 
@@ -192,6 +195,7 @@ public static class Scenes
         gc.T_E = Make<Text>("EnemiesTotal", canvas);
         gc.Lock_Txt = Make<Text>("LockTimer", canvas);
         gc.Gameplay_Panel = Panel("GameplayPanel", canvas, true);
+        foreach (var name in new[] { "AttackBtn", "CrouchBtn", "TakeCover" }) Make(name, gc.Gameplay_Panel.transform).tag = "Buttons";
         gc.Lvl_Completed = Panel("LevelCompletePanel", canvas);
         gc.T = Make<Text>("TimeTaken", gc.Lvl_Completed.transform);
         gc.Acc = Make<Text>("Accuracy", gc.Lvl_Completed.transform);

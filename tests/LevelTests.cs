@@ -8,25 +8,6 @@ using Xunit;
 /// <summary>Game_Controller running a level of the example's gameplay scene.</summary>
 public class LevelTests : Play
 {
-    Game_Controller gc;
-    Enemy_Behaviour[] guards;
-
-    Game_Controller Level(int level, Action<Game_Controller> setup = null)
-    {
-        PlayerPrefs.SetInt("Level", level);
-        Host.Build(() =>
-        {
-            Scenes.Gameplay();
-            if (setup != null) setup(UnityEngine.Object.FindObjectOfType<Game_Controller>());
-        });
-        Host.Step(2);
-        gc = Game_Controller.Instance;
-        guards = GameObject.FindGameObjectsWithTag("Enemy").Select(g => g.GetComponent<Enemy_Behaviour>()).ToArray();
-        return gc;
-    }
-
-    Player_BehaviourController Player { get { return Player_BehaviourController.Instance; } }
-
     [Fact]
     public void ALevelStartsWithItsGuardsLockTimerAndPlayer()
     {

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -21,9 +23,29 @@ public abstract class Play
         Host.Step(2);
     }
 
-    protected static T Find<T>() where T : Object
+    protected Game_Controller gc;
+    protected Enemy_Behaviour[] guards;
+
+    /// <summary>The example's gameplay scene at the saved level, after its first frames.</summary>
+    protected Game_Controller Level(int level, Action<Game_Controller> setup = null)
     {
-        return Object.FindObjectOfType<T>();
+        PlayerPrefs.SetInt("Level", level);
+        Host.Build(() =>
+        {
+            Scenes.Gameplay();
+            if (setup != null) setup(UnityEngine.Object.FindObjectOfType<Game_Controller>());
+        });
+        Host.Step(2);
+        gc = Game_Controller.Instance;
+        guards = GameObject.FindGameObjectsWithTag("Enemy").Select(g => g.GetComponent<Enemy_Behaviour>()).ToArray();
+        return gc;
+    }
+
+    protected static Player_BehaviourController Player { get { return Player_BehaviourController.Instance; } }
+
+    protected static T Find<T>() where T : UnityEngine.Object
+    {
+        return UnityEngine.Object.FindObjectOfType<T>();
     }
 
     protected static GameObject Obj(string name)
