@@ -175,7 +175,7 @@ namespace UnityEngine
 
     public class Transform : Component, IEnumerable
     {
-        public Vector3 position;
+        Vector3 pos;
         public Quaternion rotation = Quaternion.identity;
         [NonSerialized] Transform parentT;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
@@ -188,6 +188,17 @@ namespace UnityEngine
                 if (parentT != null) parentT.children.Remove(this);
                 parentT = value;
                 if (value != null) value.children.Add(this);
+            }
+        }
+        /// <summary>World position; children are carried along when it moves.</summary>
+        public Vector3 position
+        {
+            get { return pos; }
+            set
+            {
+                var delta = value - pos;
+                pos = value;
+                foreach (var child in children) child.position += delta;
             }
         }
         public Transform root { get { return parentT == null ? this : parentT.root; } }
