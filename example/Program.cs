@@ -109,7 +109,7 @@ public static class Program
         }
         Host.Run(0.1f);
         Say("  down after " + punches + " punches; enemies left " + Text("EnemiesLeft") + "; dropped: "
-            + string.Join(", ", GameObject.FindGameObjectsWithTag("DO").Select(d => d.name)));
+            + string.Join(", ", GameObject.FindGameObjectsWithTag("DO").Select(d => d.name)) + "; timer " + Text("Timer"));
 
         var other = GameObject.FindGameObjectsWithTag("Enemy").First(g => g != guard.gameObject).GetComponent<Enemy_Behaviour>();
         Say("the other guard hits the player");

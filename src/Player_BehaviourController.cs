@@ -1232,8 +1232,7 @@ public class Player_BehaviourController : MonoBehaviour
 
             Player_Anim.SetTrigger("Death");
             PlayerDead = true;
-            if (Game_Controller.Instance)
-                Game_Controller.Instance.Level_GameOver("ENEMY");
+            Game_Controller.Instance.Level_GameOver("ENEMY");
 
         }else if(HealthValue > 0)
         {

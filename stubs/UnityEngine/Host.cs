@@ -49,8 +49,6 @@ namespace UnityEngine
         internal static string pendingScene;
         internal static SceneManagement.Scene activeScene;
 
-        public static int Frame { get { return frame; } }
-
         /// <summary>A new play session: no objects, no saved data, time at 0, scripts' statics cleared.</summary>
         public static void Reset()
         {
@@ -332,7 +330,7 @@ namespace UnityEngine
             for (var t = type; t != null && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (t.Assembly == typeof(Host).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField), false)) yield return f;
                 }
         }

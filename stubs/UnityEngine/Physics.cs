@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Collider : Behaviour
     {
         public Vector3 center;
-        public bool isTrigger;
         internal virtual Vector3 Extents { get { return Vector3.zero; } }
         internal Vector3 Min { get { return transform.position + center - Extents; } }
         internal Vector3 Max { get { return transform.position + center + Extents; } }
@@ -86,7 +85,7 @@ namespace UnityEngine
                 if (hit && near < best)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { collider = c, distance = near, point = ray.origin + ray.direction * near };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;
