@@ -36,7 +36,8 @@ public static class Program
         PlayerPrefs.SetInt("LevelXP", 1);
         PlayerPrefs.SetInt("LevelsCleared", 4);
 
-        SceneManager_Load("MainMenu");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+        Host.Step(2);
         MainMenu();
         var menu = UnityEngine.Object.FindObjectOfType<MainMenuManager>();
 
@@ -64,18 +65,12 @@ public static class Program
         Say("  scene now: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Gameplay();
 
-        SceneManager_Load(null);
+        Host.Step(2);
         Say("back in the main menu");
         MainMenu();
         menu = UnityEngine.Object.FindObjectOfType<MainMenuManager>();
         menu.RateUs();
         Say("run finished");
-    }
-
-    static void SceneManager_Load(string scene)
-    {
-        if (scene != null) UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
-        Host.Step(2);
     }
 
     static void MainMenu()
