@@ -19,11 +19,6 @@ public static class Program
 
     static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
 
-    static void Hit(GameObject target, GameObject by)
-    {
-        target.SendMessage("OnCollisionEnter", new Collision(by.GetComponent<Collider>()));
-    }
-
     public static void Main()
     {
         Host.Echo = Environment.GetEnvironmentVariable("ECHO_LOG") == "1";
@@ -97,7 +92,7 @@ public static class Program
         while (!guard.Death_Chk)
         {
             player.PlayerBehaviour_OnBtn("Attack");
-            Hit(guard.gameObject, player.Hand1);
+            Scenes.Hit(guard.gameObject, player.Hand1);
             player.PlayerBehaviour_OnBtnReleased();
             Host.Step(3);
             punches++;
@@ -108,7 +103,7 @@ public static class Program
 
         var other = GameObject.FindGameObjectsWithTag("Enemy").First(g => g != guard.gameObject).GetComponent<Enemy_Behaviour>();
         Say("the other guard hits the player");
-        Hit(player.gameObject, other.Hand1);
+        Scenes.Hit(player.gameObject, other.Hand1);
         Say("  health " + Text("Health"));
 
         Say("the lock is picked");

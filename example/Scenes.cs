@@ -43,6 +43,12 @@ public static class Scenes
         return go;
     }
 
+    /// <summary>Delivers a contact, as the physics engine would: by touches the target.</summary>
+    public static void Hit(GameObject target, GameObject by)
+    {
+        target.SendMessage("OnCollisionEnter", new Collision(by.GetComponent<Collider>()));
+    }
+
     static AudioClip[] Clips(string prefix, int count)
     {
         return Enumerable.Range(0, count).Select(i => new AudioClip(prefix + i)).ToArray();

@@ -125,36 +125,36 @@ public class GameManagerTests : Play
     [Fact]
     public void TheBodyTakesHitsAndPickups()
     {
-        Hit(body, guards[0].Hand1);
-        Hit(body, guards[1].Hand1);
+        Scenes.Hit(body, guards[0].Hand1);
+        Scenes.Hit(body, guards[1].Hand1);
         Assert.Same(guards[0].gameObject, gm.enemyToPunch);
-        Hit(body, guards[0].Knife_Bat);
-        Hit(body, Scenes.Make("EnemyBullet", null, typeof(SphereCollider)));
+        Scenes.Hit(body, guards[0].Knife_Bat);
+        Scenes.Hit(body, Scenes.Make("EnemyBullet", null, typeof(SphereCollider)));
         Assert.Equal(100f - 2f - 2f - 1f - 1.2f, Player.HealthValue, 3);
         Assert.True(body.GetComponent<PlayerController>().hitEffect.isPlaying);
 
         guards[1].isProShooter = true;
-        Hit(body, guards[1].Hand1);
+        Scenes.Hit(body, guards[1].Hand1);
         Assert.Equal(93.8f, Player.HealthValue, 3);
 
         var weapon = Scenes.Make("Rifle", null, typeof(BoxCollider), typeof(WeaponPickup));
         weapon.tag = "Usable";
         weapon.GetComponent<WeaponPickup>().weapon = "Rifle";
         gm.isPunching = true;
-        Hit(body, weapon);
+        Scenes.Hit(body, weapon);
         Assert.True(Player.Rifle_Check);
         Assert.False(gm.isPunching);
         var money = Scenes.Make("Money(Clone)", null, typeof(BoxCollider));
-        Hit(body, money);
+        Scenes.Hit(body, money);
         Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
         Assert.True(gc.Cash_Msg.activeSelf);
-        Hit(body, Scenes.Make("HealthBox(Clone)", null, typeof(BoxCollider)));
+        Scenes.Hit(body, Scenes.Make("HealthBox(Clone)", null, typeof(BoxCollider)));
         Assert.Equal("100%", gc.GameUI_Texts[2].text);
         Host.Step();
         Assert.True(weapon == null && money == null);
 
         Player.PlayerDead = true;
-        Hit(body, Scenes.Make("Money(Clone)", null, typeof(BoxCollider)));
+        Scenes.Hit(body, Scenes.Make("Money(Clone)", null, typeof(BoxCollider)));
         Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
     }
 

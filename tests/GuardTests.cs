@@ -79,11 +79,11 @@ public class GuardTests : Play
     [Fact]
     public void ThePlayersHitsHurtUntilTheNextHitAtZeroKills()
     {
-        Hit(Idle.gameObject, Player.Hand1);
-        Hit(Idle.gameObject, Player.Knife);
-        Hit(Idle.gameObject, Scenes.Make("EnemyBullet", null, typeof(SphereCollider), typeof(Bullet_Move)));
+        Scenes.Hit(Idle.gameObject, Player.Hand1);
+        Scenes.Hit(Idle.gameObject, Player.Knife);
+        Scenes.Hit(Idle.gameObject, Scenes.Make("EnemyBullet", null, typeof(SphereCollider), typeof(Bullet_Move)));
         Assert.Equal(70f, Idle.EnemyHealth);
-        Hit(Idle.gameObject, Scenes.Make("Bullet", null, typeof(SphereCollider), typeof(Bullet_Move)));
+        Scenes.Hit(Idle.gameObject, Scenes.Make("Bullet", null, typeof(SphereCollider), typeof(Bullet_Move)));
         Assert.Equal(45f, Idle.EnemyHealth);
         Assert.Equal(0.45f, Idle.LifeBar.fillAmount);
         Assert.Contains("Hit", Idle.Enemy_Anim.triggers);
@@ -175,11 +175,11 @@ public class GuardTests : Play
     {
         var rock = Scenes.At("Rock", 4f, 8f, null, typeof(SphereCollider), typeof(RockScript));
         var floor = Scenes.Make("Floor", null, typeof(BoxCollider));
-        Hit(rock, floor);
+        Scenes.Hit(rock, floor);
         Assert.True(Idle.Called);
         Assert.Equal(rock.transform.position, Idle.GetComponent<NavMeshAgent>().destination);
         Walker.transform.position = rock.transform.position;
-        Hit(rock, floor);
+        Scenes.Hit(rock, floor);
         Assert.False(Walker.Called);
         Host.Run(1.3f);
         Assert.Equal(4f, Idle.transform.position.x, 0);

@@ -52,9 +52,4 @@ public abstract class Play
     {
         return GameObject.Find(name);
     }
-
-    protected static void Hit(GameObject target, GameObject by)
-    {
-        target.SendMessage("OnCollisionEnter", new Collision(by.GetComponent<Collider>()));
-    }
 }

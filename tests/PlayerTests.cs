@@ -276,16 +276,16 @@ public class PlayerTests : Play
     public void HitsHurtOnceEachAndTheNextHitAtZeroKills()
     {
         Start();
-        Hit(Player.gameObject, guards[0].Hand1);
+        Scenes.Hit(Player.gameObject, guards[0].Hand1);
         Assert.Equal(95f, Player.HealthValue);
         Assert.False(guards[0].Hand1.GetComponent<BoxCollider>().enabled);
-        Hit(Player.gameObject, guards[0].Knife_Bat);
+        Scenes.Hit(Player.gameObject, guards[0].Knife_Bat);
         var dog = Scenes.Make("Dog");
         dog.tag = "Dog";
-        Hit(Player.gameObject, Scenes.Make("bone1", dog.transform, typeof(BoxCollider)));
+        Scenes.Hit(Player.gameObject, Scenes.Make("bone1", dog.transform, typeof(BoxCollider)));
         Assert.True(Player.DogBite_BloodEffect.GetComponent<ParticleSystem>().isPlaying);
         var bullet = Scenes.Make("EnemyBullet", null, typeof(SphereCollider));
-        Hit(Player.gameObject, bullet);
+        Scenes.Hit(Player.gameObject, bullet);
         Assert.False(bullet.GetComponent<SphereCollider>().enabled);
         Assert.Equal(79.5f, Player.HealthValue);
         Assert.Equal(0.795f, Player.LifeBar.fillAmount, 4);
@@ -322,17 +322,17 @@ public class PlayerTests : Play
     {
         Start();
         Player.HealthValue = 40f;
-        foreach (var i in new[] { 0, 1, 2, 4 }) Hit(Player.gameObject, Drop(i));
+        foreach (var i in new[] { 0, 1, 2, 4 }) Scenes.Hit(Player.gameObject, Drop(i));
         Assert.Equal(3, PlayerPrefs.GetInt("Weapon"));
         Assert.True(Player.KnifeORROD_Check && Player.Pistol_Check && Player.Rifle_Check);
         Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
         Assert.True(gc.Cash_Msg.activeSelf);
-        Hit(Player.gameObject, Drop(0));
+        Scenes.Hit(Player.gameObject, Drop(0));
         Assert.Equal(3, PlayerPrefs.GetInt("Weapon"));
         var health = Scenes.Make("HealthBox", null, typeof(BoxCollider));
         health.tag = "DO";
         health.name = "HealthBox(Clone)";
-        Hit(Player.gameObject, health);
+        Scenes.Hit(Player.gameObject, health);
         Assert.Equal(100f, Player.HealthValue);
         Host.Step();
         Assert.Empty(GameObject.FindGameObjectsWithTag("DO"));
@@ -342,13 +342,13 @@ public class PlayerTests : Play
         pickup.tag = "HealthBox";
         Player.HealthValue = 10f;
         Player.LifeBar.fillAmount = 0.1f;
-        Hit(Player.gameObject, pickup);
+        Scenes.Hit(Player.gameObject, pickup);
         Assert.Equal(1f, Player.LifeBar.fillAmount);
         Assert.False(box.activeSelf);
         Assert.Equal("health", SoundController.instance.GetComponent<AudioSource>().lastOneShot.name);
 
         gc.Levels[3].GameComplete_Chk = true;
-        Hit(Player.gameObject, Drop(3));
+        Scenes.Hit(Player.gameObject, Drop(3));
         Assert.True(gc.GC_Anim.activeSelf);
     }
 }
