@@ -49,7 +49,7 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Credits the level's cash and XP, opens the next level in the main menu when this was the
-    /// highest, then shows the level-complete panel.
+    /// highest (never past the last level), then shows the level-complete panel.
     /// </summary>
     public void LevelComplete()
     {
@@ -58,7 +58,7 @@ public class GameManager : MonoBehaviour
         int levelNumber = Game_Controller.Instance.LevelNo + 1;
         if (PlayerPrefs.GetInt("LevelsCleared", 1) <= levelNumber)
         {
-            PlayerPrefs.SetInt("LevelsCleared", levelNumber + 1);
+            PlayerPrefs.SetInt("LevelsCleared", System.Math.Min(levelNumber + 1, levels.Length));
         }
         Game_Controller.Instance.GameCompleteOfNewLevels();
     }

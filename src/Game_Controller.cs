@@ -104,7 +104,7 @@ public class Game_Controller : MonoBehaviour {
 	int F_N;
 	public GameObject checkPointObj;
 	public GameObject Lk;
-	public int Menu_Num;
+	public static int Menu_Num;
 
 	void Awake()
     {
@@ -865,8 +865,8 @@ public class Game_Controller : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("Lvl3") < 5 && LevelNo == 2) {	//Rate Us Check
 			PlayerPrefs.SetInt ("Lvl3", PlayerPrefs.GetInt ("Lvl3") + 1);
 		}
-        // GO_Chk makes the fail panel, fade and analytics run once, even if several failures are
-        // reported. The images and audio lines below it still run on every call.
+        // GO_Chk makes the fail panel, fade and analytics run once until Continue, even if several
+        // failures are reported. The images and audio lines below it still run on every call.
         if (!GO_Chk) {
 			GO_Chk = true;
 			Gameplay_Panel.SetActive (false);
@@ -881,7 +881,7 @@ public class Game_Controller : MonoBehaviour {
 			}
             Msg_Txt.text =string.Empty;
 			Cash_Txt.text = PlayerPrefs.GetInt ("Cash").ToString ();
-			Xp_Img.fillAmount = PlayerPrefs.GetFloat ("Xp");
+			Xp_Img.fillAmount = (float)PlayerPrefs.GetInt (Constants.xpPref) / (float)Constants.GetRequiredXP ();
 			if(Constants.isSoundOn())
 			{
 			GetComponent<AudioSource> ().enabled = false;
@@ -1001,6 +1001,8 @@ public class Game_Controller : MonoBehaviour {
 	}
 
 	public void Continue() {
+		GO_Chk = false;
+		Time_Chk = false;
 		ContinueBtns [2].SetActive (false);
 		Player.GetComponent<Player_BehaviourController> ().Return_Back_toLife ();
 		Cam.SendMessage ("ReturnMode");

@@ -33,8 +33,8 @@ public class UIScreensHandler : MonoBehaviour
         print("cash = " + PlayerPrefs.GetInt("Cash"));
 
         Score_Txt.text = PlayerPrefs.GetInt("Cash").ToString();
-        // Xp is used directly as the fill fraction, and Image clamps it to the 0 to 1 range.
-        XP_IMG.fillAmount = PlayerPrefs.GetFloat("Xp");
+        // The XP bar fills as the main menu's does: saved XP over the XP this level needs.
+        XP_IMG.fillAmount = (float)PlayerPrefs.GetInt(Constants.xpPref) / (float)Constants.GetRequiredXP();
 
         PlayerPrefs.SetInt("Level", 9);
 
@@ -43,15 +43,12 @@ public class UIScreensHandler : MonoBehaviour
     void OnEnable()
     {
 
-        if (Game_Controller.Instance != null)
+        // When Menu_Num is above zero (a level was completed), the menu opens on screen 1 instead
+        // of the default screen.
+        if (Game_Controller.Menu_Num > 0)
         {
-            // When Menu_Num is above zero, the menu opens on screen 1 instead of the default
-            // screen.
-            if (Game_Controller.Instance.Menu_Num > 0)
-            {
-                setScreen(1);
+            setScreen(1);
 
-            }
         }
     }
 

@@ -81,7 +81,7 @@ public class CutSceneTests : Play
         jump.transform.position = new Vector3(0f, 12f, 0f);
         Heli_SkyDive Diver(string name, int type)
         {
-            var go = Scenes.Make(name, null, typeof(Animator), typeof(NavMeshAgent));
+            var go = Scenes.Make(name, null, typeof(Animator), typeof(NavMeshAgent), typeof(CapsuleCollider));
             var ray = Scenes.Make("Ray", go.transform);
             ray.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
             var dive = go.AddComponent<Heli_SkyDive>();

@@ -64,8 +64,9 @@ public class GameManagerTests : Play
     [Fact]
     public void ThePlayerAtTheExitCompletesTheLevel()
     {
-        PlayerPrefs.SetInt("LevelsCleared", 4);
-        var exit = gm.levels[3].levelCompleteTrigger;
+        PlayerPrefs.SetInt("LevelsCleared", 5);
+        gc.LevelNo = 4;
+        var exit = gm.levels[4].levelCompleteTrigger;
         exit.SendMessage("OnTriggerEnter", guards[0].GetComponent<Collider>());
         Assert.Equal(0, PlayerPrefs.GetInt("Cash"));
         exit.SendMessage("OnTriggerEnter", Player.GetComponent<Collider>());
@@ -77,9 +78,12 @@ public class GameManagerTests : Play
     }
 
     [Fact]
-    public void ReplayingALowerLevelKeepsTheProgress()
+    public void TheHighestLevelOpensTheNextAndAReplayKeepsTheProgress()
     {
-        PlayerPrefs.SetInt("LevelsCleared", 5);
+        PlayerPrefs.SetInt("LevelsCleared", 4);
+        gm.LevelComplete();
+        Assert.Equal(5, PlayerPrefs.GetInt("LevelsCleared"));
+        gc.LevelNo = 2;
         gm.LevelComplete();
         Assert.Equal(5, PlayerPrefs.GetInt("LevelsCleared"));
     }

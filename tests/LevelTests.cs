@@ -224,7 +224,7 @@ public class LevelTests : Play
         Assert.Contains("[analytics] Level_3_Completed", Host.Logs);
         Assert.True(AdsManager.Instance.rateUsPanel.gameObject.activeSelf);
         Assert.Equal(0f, Time.timeScale);
-        Assert.Equal(1, gc.Menu_Num);
+        Assert.Equal(1, Game_Controller.Menu_Num);
         gc.MenuBtn();
         Assert.Equal(1, PlayerPrefs.GetInt("Gameplay_Check"));
     }
@@ -270,12 +270,14 @@ public class LevelTests : Play
         Level(4, g => g.Levels[3].Timer = 50f);
         Host.Run(1f);
         PlayerPrefs.SetInt("Cash", 600);
+        PlayerPrefs.SetInt("XP", 112);
         gc.Level_GameOver("CAM");
         gc.Level_GameOver("TIME");
         Assert.Equal("THEIR SECURITY CAMERAS DETECTED YOU!,YOU CAN'T HIDE NOW.", gc.GO_Msg.text);
         Assert.Single(Host.Logs, "[ads] OnGameFail");
         Host.Run(2f);
         Assert.True(gc.Lvl_Failed.activeSelf);
+        Assert.Equal(0.5f, gc.Xp_Img.fillAmount);
         gc.Cash_Continue_Btn();
         Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
         Assert.Equal("PRESS CONTINUE BUTTON TO RETURN TO GAME", gc.Msg_Txt.text);
@@ -287,6 +289,13 @@ public class LevelTests : Play
         Assert.Equal(1f, Time.timeScale);
         Host.Run(1f);
         Assert.Equal("99 Secs", gc.GameUI_Texts[3].text);
+
+        Player.Damage(50f);
+        Player.Damage(50f);
+        Host.Run(2f);
+        Assert.True(Player.PlayerDead && gc.Lvl_Failed.activeSelf);
+        Assert.Equal(2, Host.Logs.Count(l => l == "[ads] OnGameFail"));
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]

@@ -14,47 +14,50 @@ public class MissionMapTests : Play
     public MissionMapTests()
     {
         PlayerPrefs.SetInt("Cash", 300);
-        PlayerPrefs.SetFloat("Xp", 0.4f);
-        Host.Build(() =>
-        {
-            Scenes.Managers();
-            screens = Scenes.Make<UIScreensHandler>("Screens");
-            screens.allScreens = Enumerable.Range(0, 8).Select(i => Scenes.Panel("Screen" + i, null, i == 0)).ToList();
-            screens.Objs_toShow = Scenes.Panel("ObjsToShow", null, true);
-            screens.Score_Txt = Scenes.Make<Text>("Score");
-            screens.XP_IMG = Scenes.Make<Image>("Xp");
-
-            map = Scenes.Panel("MissionMap", null).AddComponent<LevelSelectionUI>();
-            map.stagesArray = new GameObject[20];
-            map.SB = new Button[20];
-            for (int i = 0; i < 20; i++)
-            {
-                var stage = Scenes.Make("Stage" + (i + 1), map.transform, typeof(Button), typeof(Animator));
-                stage.GetComponent<Animator>().enabled = false;
-                Scenes.Panel("Highlight", stage.transform);
-                map.stagesArray[i] = Scenes.Make("Lock", stage.transform);
-                map.SB[i] = stage.GetComponent<Button>();
-                map.SB[i].interactable = false;
-            }
-            map.RewardPanel = Scenes.Panel("Reward", null);
-            map.LevelUp = Scenes.Panel("LevelUp", null);
-            map.Objs_toShow = screens.Objs_toShow;
-
-            exit = Scenes.Make<ExitUIController>("ExitPanel");
-            exit.Objs_toShow = screens.Objs_toShow;
-
-            var content = Scenes.Make("Content", null, typeof(RectTransform)).GetComponent<RectTransform>();
-            var item = Scenes.Panel("Item", null);
-            item.AddComponent<RectTransform>();
-            var scroll = item.AddComponent<ScrollItem>();
-            scroll.indexText = Scenes.Make<Text>("Label", item.transform);
-            slider = Scenes.Panel("Slider", null).AddComponent<DynamicHorizontalSlider>();
-            slider.noOfItems = 4;
-            slider.item = Host.Prefab(item);
-            slider.scrollContent = content;
-            scroll.dynamicScrollView = slider;
-        });
+        PlayerPrefs.SetInt("XP", 112);
+        Host.Build(Menu);
         Host.Step();
+    }
+
+    /// <summary>The menu scene of this set, as its scene file would hold it.</summary>
+    void Menu()
+    {
+        Scenes.Managers();
+        screens = Scenes.Make<UIScreensHandler>("Screens");
+        screens.allScreens = Enumerable.Range(0, 8).Select(i => Scenes.Panel("Screen" + i, null, i == 0)).ToList();
+        screens.Objs_toShow = Scenes.Panel("ObjsToShow", null, true);
+        screens.Score_Txt = Scenes.Make<Text>("Score");
+        screens.XP_IMG = Scenes.Make<Image>("Xp");
+
+        map = Scenes.Panel("MissionMap", null).AddComponent<LevelSelectionUI>();
+        map.stagesArray = new GameObject[20];
+        map.SB = new Button[20];
+        for (int i = 0; i < 20; i++)
+        {
+            var stage = Scenes.Make("Stage" + (i + 1), map.transform, typeof(Button), typeof(Animator));
+            stage.GetComponent<Animator>().enabled = false;
+            Scenes.Panel("Highlight", stage.transform);
+            map.stagesArray[i] = Scenes.Make("Lock", stage.transform);
+            map.SB[i] = stage.GetComponent<Button>();
+            map.SB[i].interactable = false;
+        }
+        map.RewardPanel = Scenes.Panel("Reward", null);
+        map.LevelUp = Scenes.Panel("LevelUp", null);
+        map.Objs_toShow = screens.Objs_toShow;
+
+        exit = Scenes.Make<ExitUIController>("ExitPanel");
+        exit.Objs_toShow = screens.Objs_toShow;
+
+        var content = Scenes.Make("Content", null, typeof(RectTransform)).GetComponent<RectTransform>();
+        var item = Scenes.Panel("Item", null);
+        item.AddComponent<RectTransform>();
+        var scroll = item.AddComponent<ScrollItem>();
+        scroll.indexText = Scenes.Make<Text>("Label", item.transform);
+        slider = Scenes.Panel("Slider", null).AddComponent<DynamicHorizontalSlider>();
+        slider.noOfItems = 4;
+        slider.item = Host.Prefab(item);
+        slider.scrollContent = content;
+        scroll.dynamicScrollView = slider;
     }
 
     bool Highlighted(int stage) { return map.stagesArray[stage - 1].transform.parent.GetChild(0).gameObject.activeSelf; }
@@ -63,7 +66,7 @@ public class MissionMapTests : Play
     public void ScreensStartWithSavedCashAndSwitch()
     {
         Assert.Equal("300", screens.Score_Txt.text);
-        Assert.Equal(0.4f, screens.XP_IMG.fillAmount);
+        Assert.Equal(0.5f, screens.XP_IMG.fillAmount);
         Assert.True(SoundController.instance.GetComponent<AudioSource>().isPlaying);
         screens.setScreen(3);
         Assert.False(screens.allScreens[0].activeSelf);
@@ -93,12 +96,15 @@ public class MissionMapTests : Play
     [Fact]
     public void ComingBackFromGameplayOpensTheMissions()
     {
-        var level = Scenes.Panel("Level", null).AddComponent<Game_Controller>();
-        level.Menu_Num = 1;
-        Game_Controller.Instance = level;
-        screens.enabled = false;
-        screens.enabled = true;
+        Host.Scene("MainMenu", Menu);
+        PlayerPrefs.SetInt("Level", 3);
+        Load("GameplayNew");
+        Game_Controller.Instance.GameCompleteOfNewLevels();
+        Host.Run(4f);
+        Game_Controller.Instance.MenuBtn();
+        Host.Step(2);
         Assert.Equal(1, screens.screenId);
+        Assert.True(screens.allScreens[1].activeSelf);
     }
 
     [Fact]

@@ -68,7 +68,8 @@ namespace UnityEngine
         {
             hitInfo = default(RaycastHit);
             float best = float.MaxValue;
-            foreach (var c in All())
+            // Like Unity, a collider that holds the ray's origin is not reported.
+            foreach (var c in All().Except(OverlapSphere(ray.origin, 0f)))
             {
                 float near = 0f, far = maxDistance;
                 float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
