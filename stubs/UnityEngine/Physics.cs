@@ -68,12 +68,13 @@ namespace UnityEngine
         {
             hitInfo = default(RaycastHit);
             float best = float.MaxValue;
-            // Like Unity, a collider that holds the ray's origin is not reported.
-            foreach (var c in All().Except(OverlapSphere(ray.origin, 0f)))
+            foreach (var c in All())
             {
                 float near = 0f, far = maxDistance;
                 float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
                 float[] lo = { c.Min.x, c.Min.y, c.Min.z }, hi = { c.Max.x, c.Max.y, c.Max.z };
+                // Like Unity, a collider that holds the ray's origin is not reported.
+                if (Enumerable.Range(0, 3).All(i => o[i] >= lo[i] && o[i] <= hi[i])) continue;
                 bool hit = true;
                 for (int i = 0; i < 3 && hit; i++)
                 {
