@@ -117,7 +117,7 @@ public static class Program
         Host.Run(5f);
         Say("  level complete panel: " + gc.Lvl_Completed.activeSelf + ", time " + gc.T.text + ", accuracy " + gc.Acc.text);
         Say("  saved: cash " + PlayerPrefs.GetInt("Cash") + ", XP " + PlayerPrefs.GetInt("XP") + " (level " + PlayerPrefs.GetInt("LevelXP")
-            + "), levels cleared " + PlayerPrefs.GetInt("LevelsCleared") + ", next stage " + PlayerPrefs.GetInt("Level"));
+            + "), levels cleared " + PlayerPrefs.GetInt("LevelsCleared") + ", stages open " + PlayerPrefs.GetInt("UnlockedLevels"));
         Say("press Menu");
         gc.MenuBtn();
     }

@@ -19,20 +19,21 @@ public class DynamicHorizontalSlider : MonoBehaviour
     private void ClearOldElement()
     {
         // Destroy takes effect at the end of the frame, so childCount stays the same during this
-        // loop.
+        // loop. The old children are then detached, so the new list's width leaves them out.
         for (int i = 0; i < scrollContent.transform.childCount; i++)
         {
             Destroy(scrollContent.transform.GetChild(i).gameObject);
         }
+        scrollContent.transform.DetachChildren();
     }
 
     public void SetContentHeight()
     {
-        // Adds 200 units for every child after the first. With 30 children that is 5800, added to
-        // the current width, so each call makes the content wider again.
+        // 200 units for every child after the first. With 30 children that is 5800; each call sets
+        // the width anew, so calling it again keeps it.
         var scrollContentHeight = (scrollContent.transform.childCount - 1) * 200;
         Debug.Log("scrollContentHeight = " + scrollContentHeight);
-        scrollContent.sizeDelta = new Vector2(scrollContent.sizeDelta.x + scrollContentHeight, scrollContent.sizeDelta.y);
+        scrollContent.sizeDelta = new Vector2(scrollContentHeight, scrollContent.sizeDelta.y);
     }
 
     private void InitializeList()

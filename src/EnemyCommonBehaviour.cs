@@ -186,10 +186,9 @@ public class EnemyCommonBehaviour : MonoBehaviour
         {
             if (col.GetComponent<Enemy_Behaviour>())
             {
-                // The first already alerted neighbour returns from the whole method, so colliders
-                // after it in the overlap result are never checked.
+                // An already alerted neighbour, this enemy too, is skipped and the sweep goes on.
                 if (col.GetComponent<Enemy_Behaviour>().Alert_Chk)
-                    return;
+                    continue;
                 
                 // Taking the square root of sqrMagnitude gives the plain distance. It is then
                 // compared against 10 world units.
@@ -287,10 +286,8 @@ public class EnemyCommonBehaviour : MonoBehaviour
 		// only once from this path.
 		if (Death_Chk == true) return;
 
-		// Health is checked before the damage is subtracted. Death therefore happens on the first
-		// hit that lands after health is already at or below 0, not on the hit that drops it
-		// there.
-		if (EnemyHealth <= 0)
+		// A hit that takes health to 0 or below kills.
+		if (EnemyHealth - D <= 0)
 		{
 			Death = true;
 			Death_Chk = true;

@@ -31,7 +31,7 @@ public class GameController : Singleton<GameController>
     }
 
     /// <summary>
-    /// The stage saved under "Level"; 0 when none has been chosen.
+    /// The stage saved under "Level"; 0 while none is saved.
     /// </summary>
     public int SelectedLevel
     {
@@ -55,14 +55,15 @@ public class GameController : Singleton<GameController>
     }
 
     /// <summary>
-    /// Opens the stage after the completed one, never past the 20 stages of a mission.
+    /// Opens the stage after the completed one ("Level"), never past the 20 stages of a mission;
+    /// replaying an earlier stage keeps the stages already open.
     /// </summary>
     public void UnlockNextStage()
     {
         int stage = PlayerPrefs.GetInt("Level", 1);
-        if (stage < 20)
+        if (stage < 20 && stage >= PlayerPrefs.GetInt("UnlockedLevels", 1))
         {
-            PlayerPrefs.SetInt("Level", stage + 1);
+            PlayerPrefs.SetInt("UnlockedLevels", stage + 1);
         }
     }
 }

@@ -1137,8 +1137,9 @@ public class Game_Controller : MonoBehaviour {
 	public void PropsRewardedVedio() {
 		if (AdsManager.Instance)
 		{
+			AdsManager.Instance.OnRewardedVideoCallBack-=PropsRewardedCallBAck;
 			AdsManager.Instance.OnRewardedVideoCallBack+=PropsRewardedCallBAck;
-			// Without a video ready, play resumes straight away; the handler stays subscribed
+			// Without a video ready, play resumes straight away; the handler stays subscribed, once,
 			// until the next video finishes.
 			if (AdsManager.Instance.HasRewardedVideo())
 			{

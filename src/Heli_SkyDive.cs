@@ -71,8 +71,9 @@ public class Heli_SkyDive : MonoBehaviour
 	void StartDive()
 	{
 		// The agent is off during the drop so Translate can move the body straight down without
-		// the agent pulling it back onto the NavMesh.
-		agent.enabled = false;
+		// the agent pulling it back onto the NavMesh. A character without an agent just drops.
+		if (agent)
+			agent.enabled = false;
 		anim.SetTrigger("IsRopingDown");
 		if (type.Equals(DiveTpye.Rope))
 		{

@@ -49,8 +49,9 @@ public class LevelSelectionUI : MonoBehaviour
     {
         Singleton<GameController>.Instance.Open_All_MISSIONS();
         Time.timeScale = 1;
-        // "Level" is 1-based and defaults to 1. It must stay between 1 and SB.Length to index SB.
-        unlockedLevels = PlayerPrefs.GetInt("Level", 1);
+        // "UnlockedLevels" is 1-based and defaults to 1. It must stay between 1 and SB.Length to
+        // index SB. "Level" holds the chosen stage apart from it.
+        unlockedLevels = PlayerPrefs.GetInt("UnlockedLevels", 1);
         print(unlockedLevels);
         SB[unlockedLevels - 1].GetComponent<Animator>().enabled = true;
 
@@ -99,14 +100,14 @@ public class LevelSelectionUI : MonoBehaviour
     public void LevelClicked(int lvlNumb)
     {
 
-        // This is saved before the lock check, so a rejected click still overwrites "Level".
-        PlayerPrefs.SetInt("Level", lvlNumb);
-
         Debug.Log("unlockedStages " + unlockedLevels);
         if (lvlNumb > unlockedLevels)
         {
             return;
         }
+
+        // Saved after the lock check, so a rejected click leaves "Level" as it was.
+        PlayerPrefs.SetInt("Level", lvlNumb);
 
         // Turns off the first child of every stage's parent, so only the clicked stage's child
         // stays on.

@@ -337,8 +337,8 @@ public class MainMenuManager : MonoBehaviour
             SoundController.instance.PlayButtonClick();
         }
 
-        // Ends the process at once, bypassing Unity's normal quit sequence.
-        System.Diagnostics.Process.GetCurrentProcess().Kill();
+        // Quits through Unity's normal quit sequence, which saves PlayerPrefs.
+        Application.Quit();
     }
 
     public void NoExit()

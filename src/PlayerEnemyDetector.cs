@@ -53,9 +53,8 @@ public class PlayerEnemyDetector : MonoBehaviour
                     GameManager.Instance.StealthState();
                 }
 
-                // Any Enemy-tagged object is taken, including one without keys. The first one is
-                // kept, and nothing here clears it.
-                if (GameManager.Instance.shallStealKeys && GameManager.Instance.enemyToStealKeysFrom == null)
+                // The first enemy carrying prison keys is taken and kept; nothing here clears it.
+                if (GameManager.Instance.shallStealKeys && GameManager.Instance.enemyToStealKeysFrom == null && other.gameObject.GetComponent<Enemy_Behaviour>() && other.gameObject.GetComponent<Enemy_Behaviour>().hasPrisonKeys)
                 {
                     GameManager.Instance.enemyToStealKeysFrom = other.gameObject;
                 }

@@ -751,7 +751,7 @@ public class Player_BehaviourController : MonoBehaviour
                 }
                 gameObject.transform.LookAt(Aim.transform.position);
                     
-                Aim_toHit = E;
+                Aim_toHit = Aim;
 
                     // Dogs use a separate attack animation, so the other attack bools are cleared
                     // to avoid two attacks playing.
@@ -1159,6 +1159,7 @@ public class Player_BehaviourController : MonoBehaviour
                     break;
                 case "HealthBox(Clone)":
                     HealthValue = 100;
+                    LifeBar.fillAmount = 1;
                     if (HealthValue > 0 && GameManager.Instance)
                     {
                         GameManager.Instance.Count_Health(HealthValue, 0);
@@ -1345,17 +1346,17 @@ public class Player_BehaviourController : MonoBehaviour
         
         if (Stealth_Chk ==  false)
         {
-            // Buttons are hidden during a takedown and cached in Cam_Btns so StopStealth_Attack
-            // can show them again, since inactive objects cannot be found by tag.
-            Cam_Btns = GameObject.FindGameObjectsWithTag("Buttons");
-            for (int bn = 0; bn <= Cam_Btns.Length - 1; bn++)
-            {
-                Cam_Btns[bn].SetActive(false);
-            }
             // A takedown starts only on an unalerted target. The agent is disabled so
             // FixedUpdate's manual movement drives the approach.
             if(Stealth_Aim != null && Stealth_Aim.GetComponent<Enemy_Behaviour>().Alert_Chk == false)
             {
+                // Buttons are hidden during a takedown and cached in Cam_Btns so StopStealth_Attack
+                // can show them again, since inactive objects cannot be found by tag.
+                Cam_Btns = GameObject.FindGameObjectsWithTag("Buttons");
+                for (int bn = 0; bn <= Cam_Btns.Length - 1; bn++)
+                {
+                    Cam_Btns[bn].SetActive(false);
+                }
                 Grab_Target = Stealth_Aim;
             Stealth_Chk = true;
             gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;

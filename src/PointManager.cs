@@ -27,11 +27,12 @@ public class PointManager : MonoBehaviour
     public Transform AssignAlertPoint()
     {
         Transform toReturn = null;
+        // Starts at a random point and tries each point once from there, so a free point is
+        // always found.
+        int start = UnityEngine.Random.Range(0, alertPoints.Length);
         for (int i = 0; i < alertPoints.Length; i++)
         {
-            // Makes alertPoints.Length random picks, which may repeat, so it can return null while
-            // a point is free. With 4 points and 1 free, the chance is (3/4)^4 ≈ 0.32.
-            int random = UnityEngine.Random.Range(0, alertPoints.Length);
+            int random = (start + i) % alertPoints.Length;
             if (!alertPoints[random].isOccupied)
             {
                 alertPoints[random].isOccupied = true;

@@ -36,7 +36,8 @@ public class UIScreensHandler : MonoBehaviour
         // The XP bar fills as the main menu's does: saved XP over the XP this level needs.
         XP_IMG.fillAmount = (float)PlayerPrefs.GetInt(Constants.xpPref) / (float)Constants.GetRequiredXP();
 
-        PlayerPrefs.SetInt("Level", 9);
+        // The chosen stage is written back as saved (1 when none), not replaced.
+        PlayerPrefs.SetInt("Level", PlayerPrefs.GetInt("Level", 1));
 
     }
 

@@ -81,7 +81,8 @@ public class CutSceneTests : Play
         jump.transform.position = new Vector3(0f, 12f, 0f);
         Heli_SkyDive Diver(string name, int type)
         {
-            var go = Scenes.Make(name, null, typeof(Animator), typeof(NavMeshAgent), typeof(CapsuleCollider));
+            var go = Scenes.Make(name, null, typeof(Animator), typeof(CapsuleCollider));
+            if (type == 0) go.AddComponent<NavMeshAgent>();
             var ray = Scenes.Make("Ray", go.transform);
             ray.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
             var dive = go.AddComponent<Heli_SkyDive>();
@@ -101,7 +102,7 @@ public class CutSceneTests : Play
         var parachute = (Animator)typeof(Heli_SkyDive).GetField("parachuteAnim", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chute);
         parachute.enabled = false;
         Host.Step();
-        Assert.False(rope.GetComponent<NavMeshAgent>().enabled || chute.GetComponent<NavMeshAgent>().enabled);
+        Assert.False(rope.GetComponent<NavMeshAgent>().enabled);
         Assert.Equal(1f, rope.GetComponent<Animator>().GetFloat("DiveState_ID"));
         Assert.Contains("IsRopingDown", chute.GetComponent<Animator>().triggers);
         Assert.True(parachute.gameObject.activeSelf);
@@ -114,7 +115,7 @@ public class CutSceneTests : Play
         Host.Run(0.9f);
         foreach (var diver in new[] { rope, chute })
         {
-            Assert.True(diver.GetComponent<NavMeshAgent>().enabled && diver.transform.GetChild(4).gameObject.activeSelf);
+            Assert.True(diver.GetComponent<NavMeshAgent>()?.enabled != false && diver.transform.GetChild(4).gameObject.activeSelf);
             Assert.True(diver.GetComponent<Animator>().GetBool("IsLand"));
             Assert.InRange(diver.transform.position.y, 0.85f, 1f);
         }

@@ -112,6 +112,7 @@ public class GameManagerTests : Play
         detector.SendMessage("OnTriggerEnter", guard);
         Assert.True(Button("StealthAttack").activeSelf && Button("StealKeys").activeSelf);
         Player.Turn_off_stealthMode();
+        detector.SendMessage("OnTriggerStay", guards[1].GetComponent<Collider>());
         detector.SendMessage("OnTriggerStay", guard);
         Assert.True(Player.StealthMode_check);
         Assert.Same(guards[0].gameObject, gm.enemyToStealKeysFrom);

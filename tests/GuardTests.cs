@@ -53,6 +53,7 @@ public class GuardTests : Play
         var far = Object.Instantiate(gc.Enemy, new Vector3(0f, 0f, 19f), Quaternion.identity).GetComponent<Enemy_Behaviour>();
         Walker.transform.position = new Vector3(2f, 0f, 8f);
         Host.Step(2);
+        Idle.Alert_Chk = true;
         Idle.AlertOtherEnemies();
         Assert.True(Walker.Alert_Chk && Idle.Alert_Chk);
         Assert.False(far.Alert_Chk);
@@ -77,7 +78,7 @@ public class GuardTests : Play
     }
 
     [Fact]
-    public void ThePlayersHitsHurtUntilTheNextHitAtZeroKills()
+    public void ThePlayersHitsHurtUntilOneTakesTheHealthToZero()
     {
         Scenes.Hit(Idle.gameObject, Player.Hand1);
         Scenes.Hit(Idle.gameObject, Player.Knife);
@@ -87,9 +88,8 @@ public class GuardTests : Play
         Assert.Equal(45f, Idle.EnemyHealth);
         Assert.Equal(0.45f, Idle.LifeBar.fillAmount);
         Assert.Contains("Hit", Idle.Enemy_Anim.triggers);
-        Idle.Enemy_Heatlh(45, "Hand1");
+        Idle.Enemy_Heatlh(40, "Hand1");
         Assert.False(Idle.Death_Chk);
-        Idle.Enemy_Heatlh(10, "Hand1");
         Idle.Enemy_Heatlh(10, "Hand1");
         Assert.True(Idle.Death_Chk);
         Assert.Contains("RifleDeath", Idle.Enemy_Anim.triggers);
@@ -192,11 +192,13 @@ public class GuardTests : Play
     public void AlertPointsAreClaimedAndFreed()
     {
         var points = Scenes.Make<PointManager>("Points");
-        var a = Scenes.Make("A").transform;
-        points.alertPoints = new[] { new PointManager.AlertPoints { alertPoint = a } };
-        Assert.Same(a, points.AssignAlertPoint());
-        Assert.Null(points.AssignAlertPoint());
-        points.FreeAlertPoint(a);
-        Assert.Same(a, points.AssignAlertPoint());
+        points.alertPoints = Enumerable.Range(0, 4).Select(i => new PointManager.AlertPoints { alertPoint = Scenes.Make("P" + i).transform, isOccupied = i != 2 }).ToArray();
+        var free = points.alertPoints[2].alertPoint;
+        for (int i = 0; i < 30; i++)
+        {
+            Assert.Same(free, points.AssignAlertPoint());
+            Assert.Null(points.AssignAlertPoint());
+            points.FreeAlertPoint(free);
+        }
     }
 }

@@ -137,6 +137,9 @@ public class LevelTests : Play
         Host.Run(2.1f);
         Assert.True(gc.Lvl_Failed.activeSelf);
         Assert.Equal(0f, Time.timeScale);
+        gc.Continue();
+        Host.Run(103.1f);
+        Assert.True(gc.Lvl_Failed.activeSelf);
     }
 
     [Fact]
@@ -219,7 +222,7 @@ public class LevelTests : Play
         Assert.False(gc.GC_Anim.activeSelf);
         Assert.Equal("2 Secs", gc.T.text);
         Assert.InRange(int.Parse(gc.Acc.text.TrimEnd('%')), 70, 89);
-        Assert.Equal(4, PlayerPrefs.GetInt("Level"));
+        Assert.Equal(4, PlayerPrefs.GetInt("UnlockedLevels"));
         Host.Run(3f);
         Assert.Contains("[analytics] Level_3_Completed", Host.Logs);
         Assert.True(AdsManager.Instance.rateUsPanel.gameObject.activeSelf);

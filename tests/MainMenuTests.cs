@@ -86,6 +86,8 @@ public class MainMenuJobsTests : Play
         menu.UpdateCashText(55);
         Assert.Equal("55", menu.cashText.text);
         Assert.Equal("click", audio.lastOneShot.name);
+        menu.YesExit();
+        Assert.True(Host.QuitRequested);
     }
 
     [Fact]

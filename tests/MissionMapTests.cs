@@ -15,6 +15,7 @@ public class MissionMapTests : Play
     {
         PlayerPrefs.SetInt("Cash", 300);
         PlayerPrefs.SetInt("XP", 112);
+        PlayerPrefs.SetInt("Level", 2);
         Host.Build(Menu);
         Host.Step();
     }
@@ -98,6 +99,7 @@ public class MissionMapTests : Play
     {
         Host.Scene("MainMenu", Menu);
         PlayerPrefs.SetInt("Level", 3);
+        PlayerPrefs.SetInt("UnlockedLevels", 5);
         Load("GameplayNew");
         Game_Controller.Instance.GameCompleteOfNewLevels();
         Host.Run(4f);
@@ -105,12 +107,13 @@ public class MissionMapTests : Play
         Host.Step(2);
         Assert.Equal(1, screens.screenId);
         Assert.True(screens.allScreens[1].activeSelf);
+        Assert.Equal(5, PlayerPrefs.GetInt("UnlockedLevels"));
     }
 
     [Fact]
     public void TheMapUnlocksStagesUpToTheSavedOne()
     {
-        PlayerPrefs.SetInt("Level", 3);
+        PlayerPrefs.SetInt("UnlockedLevels", 3);
         map.gameObject.SetActive(true);
         Assert.Equal(new[] { true, true, true, false }, map.SB.Take(4).Select(b => b.interactable));
         Assert.Equal(new[] { false, false, false, true }, map.stagesArray.Take(4).Select(s => s.activeSelf));
@@ -119,7 +122,7 @@ public class MissionMapTests : Play
 
         map.LevelClicked(5);
         Assert.False(map.RewardPanel.activeSelf);
-        Assert.Equal(5, PlayerPrefs.GetInt("Level"));
+        Assert.Equal(2, PlayerPrefs.GetInt("Level"));
         map.LevelClicked(2);
         Assert.True(map.RewardPanel.activeSelf);
         Assert.Equal(new[] { false, true, false }, new[] { 1, 2, 3 }.Select(Highlighted));
@@ -132,6 +135,8 @@ public class MissionMapTests : Play
         map.OpenLevelCompletepanel();
         Assert.True(map.LevelUp.activeSelf);
         map.gameObject.SetActive(false);
+        map.gameObject.SetActive(true);
+        Assert.False(map.stagesArray[2].activeSelf);
     }
 
     [Fact]
@@ -210,10 +215,13 @@ public class MissionMapTests : Play
         slider.gameObject.SetActive(true);
         var content = slider.scrollContent.transform;
         Assert.Equal(new[] { "1", "2", "3", "4" }, Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i).GetComponent<ScrollItem>().indexText.text));
+        Host.Step();
+        slider.gameObject.SetActive(false);
+        slider.gameObject.SetActive(true);
         Assert.Equal(600f, slider.scrollContent.sizeDelta.x);
         content.GetChild(1).GetComponent<ScrollItem>().OnRemoveMe();
         Assert.Equal(3, content.childCount);
-        Assert.Equal(1000f, slider.scrollContent.sizeDelta.x);
+        Assert.Equal(400f, slider.scrollContent.sizeDelta.x);
     }
 }
 

@@ -250,6 +250,10 @@ public class PlayerTests : Play
         Start();
         Host.Run(0.5f);
         var guard = guards[0];
+        guard.Alert_Chk = true;
+        Player.Stealth_Attack();
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("Buttons").Length);
+        guard.Alert_Chk = false;
         Player.transform.position = guard.transform.position + new Vector3(0f, 0f, -2.5f);
         Player.Stealth_Attack();
         Assert.True(Player.Stealth_Chk);
