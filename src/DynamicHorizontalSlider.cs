@@ -49,7 +49,7 @@ public class DynamicHorizontalSlider : MonoBehaviour
 
     private void InitializeNewItem(string name)
     {
-        GameObject newItem = Instantiate(item) as GameObject;
+        GameObject newItem = Instantiate(item);
         newItem.name = name;
         newItem.transform.parent = scrollContent.transform;
         newItem.GetComponent<RectTransform>().rect.Set(cellPos.x, cellPos.y, cellPos.width, cellPos.height);

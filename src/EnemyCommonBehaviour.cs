@@ -442,7 +442,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
 			case EnemyCommonBehaviour.State.Pistol:
 				PistolMuzzle.SetActive(true);
 				PistolMuzzle.GetComponent<ParticleSystem>().Play();
-				B = Instantiate(Bullet, PistolMuzzle.transform.position, gameObject.transform.rotation) as GameObject;
+				B = Instantiate(Bullet, PistolMuzzle.transform.position, gameObject.transform.rotation);
 				B.GetComponent<Bullet_Move>().BT = Bullet_Move.BulletType.PistolBullet;
 				B.gameObject.name = "EnemyBullet";
 				break;
@@ -450,7 +450,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
 			case EnemyCommonBehaviour.State.Rifle:
 				Muzzles[Weapon_No].SetActive(true);
 				Muzzles[Weapon_No].GetComponent<ParticleSystem>().Play();
-				B = Instantiate(Bullet, Muzzles[Weapon_No].transform.position, gameObject.transform.rotation) as GameObject;
+				B = Instantiate(Bullet, Muzzles[Weapon_No].transform.position, gameObject.transform.rotation);
 				B.gameObject.name = "EnemyBullet";
 				switch (Weapon_No)
 				{

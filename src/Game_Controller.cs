@@ -194,7 +194,7 @@ public class Game_Controller : MonoBehaviour {
 		for (int i = 0; i <= Levels[LevelNo].EnemyPostions.Length-1; i++) {
 			// One guard is spawned per entry in EnemyPostions, and E_Pos is indexed by the same i,
 			// so E_Pos needs at least as many entries as EnemyPostions.
-			GameObject En = Instantiate(Enemy,Levels[LevelNo].EnemyPostions[i].transform.position,Quaternion.identity)as GameObject;
+			GameObject En = Instantiate(Enemy,Levels[LevelNo].EnemyPostions[i].transform.position,Quaternion.identity);
 			En.transform.rotation = Levels[LevelNo].EnemyPostions[i].transform.rotation;
 			En.GetComponent<Enemy_Behaviour> ().Enemy_E.SetActive(true);
 			En.GetComponent<NavMeshAgent> ().enabled = true;
@@ -594,40 +594,40 @@ public class Game_Controller : MonoBehaviour {
             switch (EnemyAttack.Enemy_Attack)
             {
                 case "Punch":
-                    G = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity) as GameObject;
+                    G = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                     G.transform.position += new Vector3(0, 1f, 0);
                     break;
                 case "BatAttack":
                     if (PlayerPrefs.GetInt("Weapon") >= 1)
                     {
-                        G = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity) as GameObject;
+                        G = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                     }
                     else
                     {
-                        G = Instantiate(Drop_Objs[0], E.transform.position, Quaternion.identity) as GameObject;
+                        G = Instantiate(Drop_Objs[0], E.transform.position, Quaternion.identity);
                     }
                     G.transform.position += new Vector3(0, 1f, 0);
                     break;
                 case "PistolFire":
                     if (PlayerPrefs.GetInt("Weapon") >= 2)
                     {
-                        G = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity) as GameObject;
+                        G = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                     }
                     else
                     {
 						// The pistol drop is rotated 90 degrees around z so that it lies flat.
-						G = Instantiate(Drop_Objs[1], E.transform.position, Quaternion.Euler(new Vector3(0, 0, 90))) as GameObject;
+						G = Instantiate(Drop_Objs[1], E.transform.position, Quaternion.Euler(new Vector3(0, 0, 90)));
                     }
                     G.transform.position += new Vector3(0, 1f, 0);
                     break;
                 case "RifleFire":
 					if (PlayerPrefs.GetInt("Weapon") >= 3)
 					{
-						G = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity) as GameObject;
+						G = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
 					}
 					else
 					{
-						G = Instantiate(Drop_Objs[2], E.transform.position, Quaternion.identity) as GameObject;
+						G = Instantiate(Drop_Objs[2], E.transform.position, Quaternion.identity);
 					}
                     G.transform.position += new Vector3(0, 1f, 0);
                     break;

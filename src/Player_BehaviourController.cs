@@ -988,7 +988,7 @@ public class Player_BehaviourController : MonoBehaviour
                 Pistol_Muzzle.GetComponent<ParticleSystem>().Play();
                 // The bullet is spawned at the muzzle and aimed at PG_Aim, so shots go where the
                 // aim marker is, not along the body's facing.
-                B = (GameObject) Instantiate(Bullet, Pistol_Muzzle.transform.position, gameObject.transform.rotation);                
+                B = Instantiate(Bullet, Pistol_Muzzle.transform.position, gameObject.transform.rotation);                
                 B.transform.LookAt(PG_Aim.transform.position);
                 B.GetComponent<Bullet_Move>().BT = Bullet_Move.BulletType.PistolBullet;
                 Play_Sound(PlayerSounds[4]);   // play pistol fire sound              
@@ -998,7 +998,7 @@ public class Player_BehaviourController : MonoBehaviour
                Muzzles[WeaponNo].SetActive(true);
                 Muzzles[WeaponNo].GetComponent<ParticleSystem>().Play();
                 Muzzles[WeaponNo].transform.LookAt(PG_Aim.transform.position);
-                B = (GameObject)Instantiate(Bullet, Muzzles[WeaponNo].transform.position, gameObject.transform.rotation);
+                B = Instantiate(Bullet, Muzzles[WeaponNo].transform.position, gameObject.transform.rotation);
                 B.transform.LookAt(PG_Aim.transform.position);
                 // Only WeaponNo 0 plays a sound here. 1 and 2 set their bullet type only.
                 switch (WeaponNo)

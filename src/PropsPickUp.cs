@@ -22,11 +22,11 @@ public class PropsPickUp : MonoBehaviour
             // Any type other than cash shows the health message.
             if (propType.Equals(Props.cash))
             {
-                DiaText.text = "Watch vedio and get Cash in the box you collected...".ToString();
+                DiaText.text = "Watch vedio and get Cash in the box you collected...";
             }
             else
             {
-                DiaText.text = "Watch vedio and get Health in the box you collected...".ToString();
+                DiaText.text = "Watch vedio and get Health in the box you collected...";
             }
 
             // The pickup is hidden, not destroyed, and kept in PropPup.
