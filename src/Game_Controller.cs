@@ -114,7 +114,7 @@ public class Game_Controller : MonoBehaviour {
         {
             AdsManager.Instance.CanvasObj = FindObjectOfType<Canvas>().gameObject;
         }
-		StartCoroutine(firstLevelDoorrr());
+		StartCoroutine(SetFirstLevelDoor());
 		
 		if (AdsManager.Instance)
 		{
@@ -122,7 +122,7 @@ public class Game_Controller : MonoBehaviour {
 		}
     }
 
-	IEnumerator firstLevelDoorrr()
+	IEnumerator SetFirstLevelDoor()
 	{
 		yield return new WaitForSeconds(2f);
 
@@ -651,7 +651,7 @@ public class Game_Controller : MonoBehaviour {
 		PC_Msg.SetActive(true);
 		// One of the three shown codes is chosen at random as the real PassCode. Passcode_Texts
 		// holds two copies, indexes 0-2 and 3-5, so it needs six entries for three images.
-		int T = Random.Range (0, 3);
+		int passCodeIndex = Random.Range (0, 3);
 		for (int i = 0; i <= Passcode_imgs.Length-1; i++) {
 			Passcode_imgs [i].SetActive (true);
 			// The upper bound of Random.Range is exclusive here, so codes always have four digits,
@@ -659,7 +659,7 @@ public class Game_Controller : MonoBehaviour {
 			Code = Random.Range (1111, 9999);
 			Passcode_Texts [i].text = Code.ToString();
 			Passcode_Texts [i + 3].text = Code.ToString();
-			if (T == i) {
+			if (passCodeIndex == i) {
 				PassCode = Code;
 			}
 		}
@@ -1045,8 +1045,7 @@ public class Game_Controller : MonoBehaviour {
 	public void Open_PickUPDoor() {
 		if (Levels[LevelNo].Door_forPickuP!=null) {
 			Levels[LevelNo].Door_forPickuP.GetComponent<Animator> ().enabled = true;
-			GameObject Go = Levels [LevelNo].Door_forPickuP;
-			StartCoroutine (Make_Carve(Go));
+			StartCoroutine (Make_Carve(Levels [LevelNo].Door_forPickuP));
 		}
 	}
 
@@ -1067,8 +1066,7 @@ public class Game_Controller : MonoBehaviour {
 	public void Open_PassDoor() {
 		if (Levels[LevelNo].Doorfor_Pass!=null) {
 			Levels[LevelNo].Doorfor_Pass.GetComponent<Animator> ().enabled = true;
-			GameObject Go = Levels [LevelNo].Doorfor_Pass;
-			StartCoroutine (Make_Carve(Go));
+			StartCoroutine (Make_Carve(Levels [LevelNo].Doorfor_Pass));
 		}
 	}
 
@@ -1079,9 +1077,9 @@ public class Game_Controller : MonoBehaviour {
 
 	public void Close_ContinuePanel() {
 		JoyPad.SetActive (true);
-        // MT counts how many times the continue panel has been closed; the branches do nothing
-        // besides counting.
-        switch (MT)
+        // ContinuePanel_CloseCount counts how many times the continue panel has been closed; the
+        // branches do nothing besides counting.
+        switch (ContinuePanel_CloseCount)
         {
             case 0:
                 if (AdsManager.Instance)
@@ -1105,20 +1103,20 @@ public class Game_Controller : MonoBehaviour {
                 break;
         }
 
-        MT++;
+        ContinuePanel_CloseCount++;
         Active_EnemiesOnLock ();
 		Gameplay_Panel.SetActive(true);
 		Continue_Panel.SetActive(false);
 	}
 
-	int MT;
+	int ContinuePanel_CloseCount;
 	public void DoubleReward() {
 		// The handler unsubscribes itself after any result, so each call gets one reward callback.
-		AdsManager.Instance.OnRewardedVideoCallBack+=IntegrationManager_Instance_OnRewardedVideoCallBack;
+		AdsManager.Instance.OnRewardedVideoCallBack+=DoubleRewardCallBack;
 		AdsManager.Instance.ShowRewardedVideo(RewardType.Cash,500);
 	}
 
-	void IntegrationManager_Instance_OnRewardedVideoCallBack(RewardVideoResults _result,RewardType _rewardType,int _valueOfReward)
+	void DoubleRewardCallBack(RewardVideoResults _result,RewardType _rewardType,int _valueOfReward)
 	{
 		if (_result.Equals(RewardVideoResults.Completed) && _rewardType.Equals(RewardType.Cash))
 		{
@@ -1128,7 +1126,7 @@ public class Game_Controller : MonoBehaviour {
 			PlayerPrefs.SetInt ("Cash", cash);
 		}
 
-		AdsManager.Instance.OnRewardedVideoCallBack-=IntegrationManager_Instance_OnRewardedVideoCallBack;
+		AdsManager.Instance.OnRewardedVideoCallBack-=DoubleRewardCallBack;
 	}
 
 	[HideInInspector]
@@ -1137,8 +1135,8 @@ public class Game_Controller : MonoBehaviour {
 	public void PropsRewardedVedio() {
 		if (AdsManager.Instance)
 		{
-			AdsManager.Instance.OnRewardedVideoCallBack-=PropsRewardedCallBAck;
-			AdsManager.Instance.OnRewardedVideoCallBack+=PropsRewardedCallBAck;
+			AdsManager.Instance.OnRewardedVideoCallBack-=PropsRewardedCallBack;
+			AdsManager.Instance.OnRewardedVideoCallBack+=PropsRewardedCallBack;
 			// Without a video ready, play resumes straight away; the handler stays subscribed, once,
 			// until the next video finishes.
 			if (AdsManager.Instance.HasRewardedVideo())
@@ -1156,7 +1154,7 @@ public class Game_Controller : MonoBehaviour {
 	}
 
 
-	void PropsRewardedCallBAck(RewardVideoResults result,RewardType rewardType,int value)
+	void PropsRewardedCallBack(RewardVideoResults result,RewardType rewardType,int value)
 	{
 		JoyPad.GetComponent<EasyJoystick>().areaColor.a = 1f;
 		JoyPad.GetComponent<EasyJoystick>().touchColor.a = 1f;
@@ -1179,7 +1177,7 @@ public class Game_Controller : MonoBehaviour {
 			}
 		}
 
-		AdsManager.Instance.OnRewardedVideoCallBack-=PropsRewardedCallBAck;
+		AdsManager.Instance.OnRewardedVideoCallBack-=PropsRewardedCallBack;
 		// Play resumes and the joystick is shown again whatever the video result was.
 		Time.timeScale = 1f;
         JoyPad.GetComponent<EasyJoystick>().areaColor.a = 1f;
