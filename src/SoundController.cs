@@ -18,7 +18,7 @@ public class SoundController : MonoBehaviour
     /// GameObject, and later copies destroy theirs.
     /// </summary>
     private static bool isCreated = false;
-    AudioSource audio1;
+    AudioSource audioSource;
 
     /// <summary>
     /// Manager global sound values
@@ -63,9 +63,9 @@ public class SoundController : MonoBehaviour
 
         // An AudioSource must sit on the same GameObject, or every play and stop call below
         // throws.
-        audio1 = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
 
-        audio1.volume = 0.9f;
+        audioSource.volume = 0.9f;
 
     }
 
@@ -79,7 +79,7 @@ public class SoundController : MonoBehaviour
         {
             // PlayOneShot plays over the current clip without replacing it, so the background
             // music keeps playing.
-            audio1.PlayOneShot(gameOverClip);
+            audioSource.PlayOneShot(gameOverClip);
 
         }
     }
@@ -91,8 +91,8 @@ public class SoundController : MonoBehaviour
         {
             // Music depends on isMusicOn and effects on isSoundOn, which are two separate
             // settings.
-            audio1.clip = mainMenuBg;
-            audio1.Play();
+            audioSource.clip = mainMenuBg;
+            audioSource.Play();
         }
 
     }
@@ -101,7 +101,7 @@ public class SoundController : MonoBehaviour
     {
         if (Constants.isMusicOn())
         {
-            audio1.PlayOneShot(pencilCheckSound, 1f);
+            audioSource.PlayOneShot(pencilCheckSound, 1f);
 
 
 
@@ -111,7 +111,7 @@ public class SoundController : MonoBehaviour
 
     public void StopMusic()
     {
-        audio1.Stop();
+        audioSource.Stop();
 
     }
 
@@ -120,8 +120,8 @@ public class SoundController : MonoBehaviour
 
         if (Constants.isMusicOn())
         {
-            audio1.clip = IntroBg;
-            audio1.Play();
+            audioSource.clip = IntroBg;
+            audioSource.Play();
         }
 
     }
@@ -129,8 +129,8 @@ public class SoundController : MonoBehaviour
     {
         if (Constants.isMusicOn())
         {
-            audio1.clip = inGameBgMusic;
-            audio1.Play();
+            audioSource.clip = inGameBgMusic;
+            audioSource.Play();
         }
 
     }
@@ -139,18 +139,18 @@ public class SoundController : MonoBehaviour
     {
         // The clip switches to menu music even when music is off, but Stop runs only when music is
         // on.
-        audio1.clip = mainMenuBg;
+        audioSource.clip = mainMenuBg;
 
         if (Constants.isMusicOn())
 
         {
-            audio1.Stop();
+            audioSource.Stop();
         }
     }
 
     public void StopMusics()
     {
-        audio1.Stop();
+        audioSource.Stop();
     }
 
     #region BUTTON CLICK
@@ -159,7 +159,7 @@ public class SoundController : MonoBehaviour
     {
         if (Constants.isSoundOn())
         {
-            audio1.PlayOneShot(buttonClickClip);
+            audioSource.PlayOneShot(buttonClickClip);
         }
 
 
@@ -177,7 +177,7 @@ public class SoundController : MonoBehaviour
             // The int overload of Random.Range excludes the upper bound, so 3 clips give index 0,
             // 1 or 2. An empty array throws here.
             int randomIndex = UnityEngine.Random.Range(0, gameCompleteSounds.Length);
-            audio1.PlayOneShot(gameCompleteSounds[randomIndex]);
+            audioSource.PlayOneShot(gameCompleteSounds[randomIndex]);
 
         }
 
@@ -188,7 +188,7 @@ public class SoundController : MonoBehaviour
         if (Constants.isSoundOn())
         {
             int randomIndex = UnityEngine.Random.Range(0, policeManSounds.Length);
-            audio1.PlayOneShot(policeManSounds[randomIndex]);
+            audioSource.PlayOneShot(policeManSounds[randomIndex]);
         }
 
     }
@@ -201,10 +201,10 @@ public class SoundController : MonoBehaviour
     {
         if (Constants.isSoundOn())
         {
-            audio1.PlayOneShot(alertSound);
+            audioSource.PlayOneShot(alertSound);
             // This sets the source volume, so later sounds and music also play at 0.8. Only Awake
             // sets it back to 0.9.
-            audio1.volume = 0.8f;
+            audioSource.volume = 0.8f;
         }
 
     }
@@ -213,7 +213,7 @@ public class SoundController : MonoBehaviour
     {
         if (Constants.isSoundOn())
         {
-            audio1.PlayOneShot(healthPickUpSound);
+            audioSource.PlayOneShot(healthPickUpSound);
         }
 
 
@@ -223,7 +223,7 @@ public class SoundController : MonoBehaviour
     {
         if (Constants.isSoundOn())
         {
-            audio1.PlayOneShot(SliencerBarSound);
+            audioSource.PlayOneShot(SliencerBarSound);
         }
 
 
@@ -233,7 +233,7 @@ public class SoundController : MonoBehaviour
     {
         if (Constants.isSoundOn())
         {
-            audio1.PlayOneShot(checkPointSound);
+            audioSource.PlayOneShot(checkPointSound);
         }
 
 
@@ -243,7 +243,7 @@ public class SoundController : MonoBehaviour
     {
         if (Constants.isSoundOn())
         {
-            audio1.PlayOneShot(thanksSoliderSound);
+            audioSource.PlayOneShot(thanksSoliderSound);
         }
 
 
@@ -254,7 +254,7 @@ public class SoundController : MonoBehaviour
     {
         if (Constants.isSoundOn())
         {
-            audio1.PlayOneShot(sniperShootSound);
+            audioSource.PlayOneShot(sniperShootSound);
         }
 
 
@@ -264,7 +264,7 @@ public class SoundController : MonoBehaviour
     {
         if (Constants.isSoundOn())
         {
-            audio1.PlayOneShot(punchSound);
+            audioSource.PlayOneShot(punchSound);
         }
 
 
