@@ -7,14 +7,14 @@ using UnityEngine.AI;
 /// </summary>
 public class Heli_SkyDive : MonoBehaviour
 {
-	enum DiveTpye
+	enum DiveType
 	{
 		Rope,
 		Parachute
 	}
 
 	[SerializeField]
-	private DiveTpye type;
+	private DiveType type;
 
 	private NavMeshAgent agent;
 
@@ -57,11 +57,11 @@ public class Heli_SkyDive : MonoBehaviour
 		if (!isGroundChecking)
 		{
 			RaycastGroundCheck();
-			if (type.Equals(DiveTpye.Rope))
+			if (type.Equals(DiveType.Rope))
 			{
 				DivingDownRope();
 			}
-			else if (type.Equals(DiveTpye.Parachute))
+			else if (type.Equals(DiveType.Parachute))
 			{
 				DivingDownParachute();
 			}
@@ -75,7 +75,7 @@ public class Heli_SkyDive : MonoBehaviour
 		if (agent)
 			agent.enabled = false;
 		anim.SetTrigger("IsRopingDown");
-		if (type.Equals(DiveTpye.Rope))
+		if (type.Equals(DiveType.Rope))
 		{
 			anim.SetFloat("DiveState_ID", 1f);
 			ropeLine.gameObject.SetActive(true);
@@ -129,7 +129,7 @@ public class Heli_SkyDive : MonoBehaviour
 			this.enabled = false;
 		}
 
-		if (type.Equals(DiveTpye.Parachute))
+		if (type.Equals(DiveType.Parachute))
 		{
 			parachuteAnim.enabled = true;
 		}
