@@ -60,10 +60,10 @@ public class LevelSelectionUI : MonoBehaviour
 
     void OnDisable()
     {
-        UIScreensHandler mainManu = FindObjectOfType<UIScreensHandler>();
-        if (mainManu != null)
+        UIScreensHandler mainMenu = FindObjectOfType<UIScreensHandler>();
+        if (mainMenu != null)
         {
-            mainManu.LevelDisabled();
+            mainMenu.LevelDisabled();
         }
     }
 
@@ -169,11 +169,11 @@ public class LevelSelectionUI : MonoBehaviour
         Singleton<GameController>.Instance.soundController.PlayButtonClick();
         FindObjectOfType<UIScreensHandler>().setScreen(1);
         //reset all panels on back press
-        int temp = Singleton<GameController>.Instance.SelectedLevel;
+        int selectedLevel = Singleton<GameController>.Instance.SelectedLevel;
         RewardPanel.SetActive(false);
         // A SelectedLevel of 0 means no stage is chosen, and indexing stagesArray with it would go
         // out of range.
-        if (temp != 0)
+        if (selectedLevel != 0)
         {
             stagesArray[Singleton<GameController>.Instance.SelectedLevel - 1].gameObject.transform.parent.transform.GetChild(0).transform.gameObject.SetActive(false);
             for (int i = 0; i < stagesArray.Length; i++)
@@ -186,11 +186,11 @@ public class LevelSelectionUI : MonoBehaviour
 
     public void OpenStore()
     {
-        UIScreensHandler mainManu = FindObjectOfType<UIScreensHandler>();
-        if (mainManu != null)
+        UIScreensHandler mainMenu = FindObjectOfType<UIScreensHandler>();
+        if (mainMenu != null)
         {
-            mainManu.setScreen(6);
-            mainManu.OpenCashPanel("Level");
+            mainMenu.setScreen(6);
+            mainMenu.OpenCashPanel("Level");
         }
     }
 

@@ -688,12 +688,12 @@ public class Player_BehaviourController : MonoBehaviour
     private void ActiveLasers()
     {
         MeshRenderer[] TurretRend = Laser_switch.GetComponentsInChildren<MeshRenderer>();
-        CapsuleCollider ScareColar = Laser_switch.GetComponentInChildren<CapsuleCollider>();
+        CapsuleCollider LaserCollider = Laser_switch.GetComponentInChildren<CapsuleCollider>();
         GameObject[] LaserLineRend = GameObject.FindGameObjectsWithTag("Laser");
        
         if (NVA_chk == 1)
         {
-            ScareColar.enabled = true;
+            LaserCollider.enabled = true;
             foreach (MeshRenderer ChildrenRend in TurretRend)
             {
                 ChildrenRend.enabled = true;
@@ -712,8 +712,8 @@ public class Player_BehaviourController : MonoBehaviour
         }
         else
         {
-            ScareColar.GetComponent<CapsuleCollider>().enabled = false;
-            ScareColar.enabled = false;
+            LaserCollider.GetComponent<CapsuleCollider>().enabled = false;
+            LaserCollider.enabled = false;
             foreach (MeshRenderer ChildrenRend in TurretRend)
             {
                 ChildrenRend.enabled = false;
@@ -815,11 +815,11 @@ public class Player_BehaviourController : MonoBehaviour
     }
     void Throw_Rock()
     {
-        GameObject WaveObj;
-        WaveObj = Instantiate(Rock, Hand2.transform.position, Quaternion.identity);
-        WaveObj.transform.eulerAngles = gameObject.transform.eulerAngles;
-        WaveObj.AddComponent<Rigidbody>();
-        WaveObj.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 500);
+        GameObject RockObj;
+        RockObj = Instantiate(Rock, Hand2.transform.position, Quaternion.identity);
+        RockObj.transform.eulerAngles = gameObject.transform.eulerAngles;
+        RockObj.AddComponent<Rigidbody>();
+        RockObj.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 500);
         RockThrown++;
     }
     public void Mislead_Enemy(GameObject Obj)

@@ -32,13 +32,13 @@ public class PointManager : MonoBehaviour
         int start = UnityEngine.Random.Range(0, alertPoints.Length);
         for (int i = 0; i < alertPoints.Length; i++)
         {
-            int random = (start + i) % alertPoints.Length;
-            if (!alertPoints[random].isOccupied)
+            int index = (start + i) % alertPoints.Length;
+            if (!alertPoints[index].isOccupied)
             {
-                alertPoints[random].isOccupied = true;
+                alertPoints[index].isOccupied = true;
 
 
-                toReturn = alertPoints[random].alertPoint;
+                toReturn = alertPoints[index].alertPoint;
                 break;
             }
         }
