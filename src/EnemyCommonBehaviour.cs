@@ -280,7 +280,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
 
 	#endregion
 
-	public void Enemy_Heatlh(float D, string HitObj)
+	public void Enemy_Health(float D, string HitObj)
 	{
 		// Once death is flagged, later hits are ignored, so the kill is reported to GameManager
 		// only once from this path.

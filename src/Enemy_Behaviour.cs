@@ -123,15 +123,15 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
         GameObject hit = collision.gameObject;
         if (hit == player.Hand1 || hit == player.Hand2)
         {
-            Enemy_Heatlh(10, hit.name);
+            Enemy_Health(10, hit.name);
         }
         else if (hit == player.Knife || hit == player.bar)
         {
-            Enemy_Heatlh(20, hit.name);
+            Enemy_Health(20, hit.name);
         }
         else if (hit.GetComponent<Bullet_Move>() && hit.name != "EnemyBullet")
         {
-            Enemy_Heatlh(25, hit.name);
+            Enemy_Health(25, hit.name);
         }
     }
 }

@@ -88,9 +88,9 @@ public class GuardTests : Play
         Assert.Equal(45f, Idle.EnemyHealth);
         Assert.Equal(0.45f, Idle.LifeBar.fillAmount);
         Assert.Contains("Hit", Idle.Enemy_Anim.triggers);
-        Idle.Enemy_Heatlh(40, "Hand1");
+        Idle.Enemy_Health(40, "Hand1");
         Assert.False(Idle.Death_Chk);
-        Idle.Enemy_Heatlh(10, "Hand1");
+        Idle.Enemy_Health(10, "Hand1");
         Assert.True(Idle.Death_Chk);
         Assert.Contains("RifleDeath", Idle.Enemy_Anim.triggers);
         Assert.Equal("1", gc.GameUI_Texts[0].text);
@@ -101,8 +101,8 @@ public class GuardTests : Play
     {
         Idle.Alert();
         Idle.Enemy_Anim.triggers.Clear();
-        Idle.Enemy_Heatlh(5, "Hand1");
-        Idle.Enemy_Heatlh(5, "Hand1");
+        Idle.Enemy_Health(5, "Hand1");
+        Idle.Enemy_Health(5, "Hand1");
         Assert.Single(Idle.Enemy_Anim.triggers, "Alert");
     }
 
@@ -111,8 +111,8 @@ public class GuardTests : Play
     {
         Idle.isProShooter = true;
         Walker.isLaserShooter = true;
-        Idle.Enemy_Heatlh(30, "Bullet");
-        Walker.Enemy_Heatlh(30, "Bullet");
+        Idle.Enemy_Health(30, "Bullet");
+        Walker.Enemy_Health(30, "Bullet");
         Assert.Equal(70f, Idle.EnemyHealth);
         Assert.Equal(1f, Idle.LifeBar.fillAmount);
         Assert.Contains("RifleHit", Idle.Enemy_Anim.triggers);
