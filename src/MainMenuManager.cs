@@ -51,9 +51,9 @@ public class MainMenuManager : MonoBehaviour
 
         // With XP 30 and a requirement of 120, the text reads "30/120" and the fill is 0.25. The
         // float casts prevent integer division, which would give 0.
-        xpCurrentLevel.text = PlayerPrefs.GetInt("XP").ToString() + "/" + Constants.GetRequiredXP().ToString();
-        xpLevel.text = "LVL " + PlayerPrefs.GetInt("LevelXP", 1).ToString();
-        xpImage.fillAmount = (float)PlayerPrefs.GetInt("XP") / (float)Constants.GetRequiredXP();
+        xpCurrentLevel.text = PlayerPrefs.GetInt(Constants.xpPref).ToString() + "/" + Constants.GetRequiredXP().ToString();
+        xpLevel.text = "LVL " + PlayerPrefs.GetInt(Constants.levelPref, 1).ToString();
+        xpImage.fillAmount = (float)PlayerPrefs.GetInt(Constants.xpPref) / (float)Constants.GetRequiredXP();
         print("LOL   "+Constants.currentXP);
 
         cashText.text = currentCash.ToString();
