@@ -107,13 +107,9 @@ public class PlayerController : MonoBehaviour
                 break;
             case "HealthBox(Clone)":
                 // Each health box passes a fixed 100 to Count_Health.
-                int health_ = 100;
-                if (health_ > 0 )
+                if (GameManager.Instance)
                 {
-                    if (GameManager.Instance)
-                    {
-                        GameManager.Instance.Count_Health(health_, 0);
-                    }
+                    GameManager.Instance.Count_Health(100, 0);
                 }
                 Destroy(collision.gameObject);
                 break;
